@@ -322,7 +322,7 @@ public class Stage1Event : Event
                 {
                     newEnemy.at[1] = 0;
 
-                    Bullet bullet = Var.v.bm.FireBulletRing(newEnemy.transform.position,
+                    BulletGroup bullet = Var.v.bm.FireBulletRing(newEnemy.transform.position,
                         8,
                         t[0],
                         1f, 15f).SetType(4, 2);
