@@ -49,9 +49,9 @@ public class EventManager : MonoBehaviour {
 				}
 
 				if (deathDelayFadeFlag && !addScoreEventFlag) {
-					// The score phase starts only once the transition reports IN, so the canvas
+					// The score phase starts only once the transition reports Faded, so the canvas
 					// swap happens while the screen is covered.
-					if (Var.v.tm.state == TransitionManager.states.IN) {
+					if (Var.v.tm.state == TransitionManager.TransitionState.Faded) {
 						Var.v.gameCanvas.gameObject.SetActive(false);
 						addScoreEventFlag = true;
 						Var.v.st.scoreFlag = true;
