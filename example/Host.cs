@@ -145,7 +145,7 @@ public static class Host
 		score.hiscoreText = Label(score.transform, "HiscoreText");
 		score.nextButton = ButtonWithLabel(score.transform, "Next");
 		score.nextButton.onClick.AddListener(score.NextClick);
-		score.nextButtonText = score.nextButton.GetComponentInChildren<Text>();
+		score.nextButtonText = score.nextButton.transform.GetChild(0).GetComponent<Text>();
 		ButtonWithLabel(score.transform, "Restart").onClick.AddListener(score.RestartClick);
 		ButtonWithLabel(score.transform, "Return").onClick.AddListener(score.ReturnClick);
 		score.gameObject.SetActive(false);
