@@ -18,6 +18,7 @@ public class JobTests
 		Assert.Equal(TransitionManager.TransitionState.Unfaded, v.tm.state);
 		Assert.Equal(0, v.tm.overlay.alpha);
 		Assert.True(v.aud.bgm.isPlaying);
+		Assert.Equal(v.cm.titlePos, v.cm.transform.position);
 		Assert.Contains("text B3S4Label: B3S4", Host.Look());
 	}
 

@@ -38,7 +38,6 @@ namespace UnityEngine
 		public static void RunFrame(float deltaTime)
 		{
 			Time.deltaTime = deltaTime;
-			Time.time += deltaTime;
 			bool pending = true;
 			while (pending)
 			{
@@ -134,7 +133,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime;
-		public static float time;
 	}
 
 	public static class Debug

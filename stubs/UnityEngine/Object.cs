@@ -115,7 +115,8 @@ namespace UnityEngine
 				{
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if (!engineFields.Contains(f.Name))
+						// Read-only fields keep what the new object was made with, as they aren't serialized.
+						if (!f.IsInitOnly && !engineFields.Contains(f.Name))
 							list.Add(f);
 					}
 				}

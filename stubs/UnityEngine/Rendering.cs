@@ -27,12 +27,6 @@ namespace UnityEngine
 			colors[propertyName] = color;
 		}
 
-		public Color GetColor(string propertyName)
-		{
-			Color c;
-			return colors.TryGetValue(propertyName, out c) ? c : new Color(0, 0, 0, 0);
-		}
-
 		public void SetTextureScale(string propertyName, Vector2 scale)
 		{
 			textureScales[propertyName] = scale;
@@ -102,7 +96,7 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		public string playing;
+		string playing;
 
 		public void Play(string stateName)
 		{
@@ -112,12 +106,6 @@ namespace UnityEngine
 		public void SetFloat(string parameterName, float value)
 		{
 			floats[parameterName] = value;
-		}
-
-		public float GetFloat(string parameterName)
-		{
-			float f;
-			return floats.TryGetValue(parameterName, out f) ? f : 0;
 		}
 	}
 
@@ -136,11 +124,6 @@ namespace UnityEngine
 			if (!isPlaying)
 				time = 0;
 			isPlaying = true;
-		}
-
-		public void Stop()
-		{
-			isPlaying = false;
 		}
 
 		internal override void OnAwake()
