@@ -258,6 +258,20 @@ public static class Host
 	}
 
 	/// <summary>
+	/// The number of bullets in play.
+	/// </summary>
+	public static int ActiveBullets()
+	{
+		int count = 0;
+		foreach (Bullet b in Var.v.bm.bullets)
+		{
+			if (b.active)
+				count++;
+		}
+		return count;
+	}
+
+	/// <summary>
 	/// What the screen shows.
 	/// </summary>
 	public static string Look()
@@ -277,13 +291,7 @@ public static class Host
 			if (e != null)
 				sb.AppendLine("enemy " + e.GetType().Name + " " + e.pos + " life " + e.life);
 		}
-		int active = 0;
-		foreach (Bullet b in v.bm.bullets)
-		{
-			if (b.active)
-				active++;
-		}
-		sb.AppendLine("bullets " + active);
+		sb.AppendLine("bullets " + ActiveBullets());
 		sb.Append("fade " + v.tm.state);
 		return sb.ToString();
 	}

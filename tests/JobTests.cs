@@ -36,7 +36,7 @@ public class JobTests
 				for (int i = 0; i < 360; i++)
 				{
 					Engine.RunFrame(Host.FrameTime);
-					most = Mathf.Max(most, Play.Bullets(v));
+					most = Mathf.Max(most, Host.ActiveBullets());
 					// B5S3 is a spell without a boss: minor enemies fire instead.
 					foreach (Enemy e in v.enm.enemies)
 						seen |= e != null && (code == 53 ? e is WaypointEnemy : e is BossEnemy);

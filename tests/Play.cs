@@ -47,18 +47,6 @@ static class Play
 		}
 	}
 
-	// Counts the bullets in play.
-	public static int Bullets(Var v)
-	{
-		int count = 0;
-		foreach (Bullet b in v.bm.bullets)
-		{
-			if (b.active)
-				count++;
-		}
-		return count;
-	}
-
 	// Waits until the score screen shows, for at most the given seconds.
 	public static void UntilScore(Var v, float seconds)
 	{
