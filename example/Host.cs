@@ -263,7 +263,7 @@ public static class Host
 	public static int ActiveBullets()
 	{
 		int count = 0;
-		foreach (Bullet b in Var.v.bm.bullets)
+		foreach (Bullet b in Var.v.bm.bullets ?? new Bullet[0])
 		{
 			if (b.active)
 				count++;
