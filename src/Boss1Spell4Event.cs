@@ -50,6 +50,7 @@ public class Boss1Spell4Event : Event
 		t[2] += Time.deltaTime;
 		t[3] += Time.deltaTime;
 		t[4] += Time.deltaTime;
+		t[5] += Time.deltaTime;
 
 		// f[3] flips every 4 s and sets the ring spin direction.
 		if(t[3] > 4f)
@@ -92,10 +93,10 @@ public class Boss1Spell4Event : Event
 				t[2] = 0f;
 				Var.v.bm.FireBulletRing(epos,6,t[0] / 2f,1f,14f).SetType(5,3).AddAction(bRot2);
 			}
-			if(t[3] > 0.1f && t[0] > 10f)
+			if(t[5] > 0.1f && t[0] > 10f)
 			{
 				// The gap is 0.1 s, or 0.02 s while f[3] is true.
-				t[3] = !f[3] ? 0f : 0.08f;
+				t[5] = !f[3] ? 0f : 0.08f;
 				float rot = t[0] / (f[3] ? -2 : 2);
 				Var.v.bm.FireBulletRing(epos,6,rot * 2f,1f,20f).SetType(6,7).AddAction(bRot3);
 			}

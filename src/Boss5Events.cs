@@ -455,10 +455,11 @@ public class Boss5Spell3Event : Event { // BITS
 		    phase++;
 		    Debug.Log("Phase " + phase);
 
-		    // Resets every flag and the matching timer; t is assumed to be at least as long as f.
+		    // Resets every flag and the matching timer but the elapsed time t[0]; t is assumed to be
+		    // at least as long as f.
 		    for (int i = 0; i < f.Length; i++) {
 			    f[i] = false;
-			    t[i] = 0f;
+			    if (i > 0) t[i] = 0f;
 		    }
 	    }
     }

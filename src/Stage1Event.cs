@@ -61,8 +61,8 @@ public class Stage1Event : Event
     /// </summary>
     private void CheckPhaseProgress()
     {
-        // Phases signal their end through f[0]; every timer and flag up to f.Length is then
-        // cleared, so the shared arrays must only hold per-phase state.
+        // Phases signal their end through f[0]; every flag up to f.Length and every timer but the
+        // stage clock t[0] is then cleared, so the shared arrays must only hold per-phase state.
         if (f[0])
         {
             phase++;
@@ -71,7 +71,8 @@ public class Stage1Event : Event
             for (int i = 0; i < f.Length; i++)
             {
                 f[i] = false;
-                t[i] = 0f;
+                if (i > 0)
+                    t[i] = 0f;
             }
         }
     }

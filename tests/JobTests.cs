@@ -45,6 +45,14 @@ public class JobTests
 				Assert.True(most > 0, "no bullets in " + code);
 			}
 		}
+
+		// B1S4's ring spin still flips every 4 s once the third stream starts at 10 s.
+		Var b1s4 = Play.Spell("B1S4", debug: true);
+		Play.Boss(b1s4).life = 1000;
+		Event spin = b1s4.em.SpellEvent;
+		while (spin.t[0] < 13)
+			Engine.RunFrame(Host.FrameTime);
+		Assert.True(spin.f[3]);
 	}
 
 	[Fact]
@@ -132,6 +140,11 @@ public class JobTests
 		Assert.True(v.em.SpellEvent.isComplete);
 		Assert.InRange(v.st.score, 97, 100);
 		Assert.Contains("text ScoreChangeLabel: +" + v.st.score, Host.Look());
+
+		// B5S3 ends with its phases, and its whole time counts too.
+		v = Play.Spell("B5S3", debug: true);
+		Play.UntilScore(v, 90);
+		Assert.InRange(v.st.score, 1, 40);
 	}
 
 	[Fact]
@@ -290,6 +303,14 @@ public class JobTests
 
 		v.em.SpellEvent = new TestEvent();
 		Host.Wait(31);
+		Assert.True(v.em.SpellEvent.isComplete);
+
+		// The stage ends 120 s after it starts, its phases done or not.
+		v = Play.Scene(debug: true);
+		Host.Click("B1S1");
+		Engine.RunFrame(Host.FrameTime);
+		v.em.SpellEvent = new Stage1Event();
+		Host.Wait(121);
 		Assert.True(v.em.SpellEvent.isComplete);
 	}
 }
