@@ -364,6 +364,7 @@ public class BulletManager : MonoBehaviour {
 		b.active = true;
 		b.ignoreBounds = false;
 		b.doNotReuse = false;
+		b.doNotDestroy = false;
 		b.color = Temp.t.Solid;
 		b.hitType = Bullet.HitType.CIRCLE;
 		b.Siz(1);
@@ -385,6 +386,7 @@ public class BulletManager : MonoBehaviour {
 				bullets[i].active = true;
 				bullets[i].ignoreBounds = false;
 				bullets[i].doNotReuse = false;
+				bullets[i].doNotDestroy = false;
 				bullets[i].color = Temp.t.Solid;
 				bullets[i].hitType = Bullet.HitType.CIRCLE;
 				bullets[i].Siz(1);
@@ -396,6 +398,7 @@ public class BulletManager : MonoBehaviour {
 		}
 		bullets[0].active = true;
 		bullets[0].doNotReuse = false;
+		bullets[0].doNotDestroy = false;
 		bullets[0].ignoreBounds = false;
 		bullets[0].color = Temp.t.Solid;
 		bullets[0].hitType = Bullet.HitType.CIRCLE;

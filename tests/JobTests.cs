@@ -118,8 +118,15 @@ public class JobTests
 	{
 		Var v = Play.Spell("B1S1");
 		v.st.score = 25;
-		v.bm.FireBulletInDir(v.pm.ppos, Vector3.forward, 1, 0);
+		// The slot last held a bullet that was kept on a hit.
+		Bullet kept = v.bm.GetBullet();
+		kept.doNotDestroy = true;
+		kept.active = false;
+		kept.alpha = 0;
+		Bullet shot = v.bm.FireBulletInDir(v.pm.ppos, Vector3.forward, 1, 0);
 		Engine.RunFrame(Host.FrameTime);
+		Assert.Same(kept, shot);
+		Assert.False(shot.active);
 		Assert.Equal(15, v.st.score);
 		Assert.Equal(-1, v.st.power);
 		Assert.True(v.st.playerDeathFlag);
