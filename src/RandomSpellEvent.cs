@@ -70,7 +70,7 @@ public class RandomSpellEvent : Event
 
         for (int i = 0; i < n; i++) {  
             /// Randomize an index from i up to the end of the array
-            int r = i + (int) (UnityEngine.Random.Range(0f, 1f) * (n - i));
+            int r = UnityEngine.Random.Range(i, n);
             T tmp = array[r];  
             array[r] = array[i];  
             array[i] = tmp;  
