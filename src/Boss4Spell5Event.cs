@@ -79,7 +79,7 @@ public class Boss4Spell5Event : Event { // ROBOT REV
 			for(int j = 0; j<ringCount; j++) {
 				// Evenly spaced slots: with ringCount 6, j=1 sits at pi/3 radians. Inner ring
 				// turns one way, middle the other, outer at double speed.
-				float ringAngle = (Mathf.PI*2f*j)/(float)ringCount;
+				float ringAngle = Mathf.PI*2f*j/ringCount;
 				switch(i) {
 					case 0:
 						ringAngle+=t[0];

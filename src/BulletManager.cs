@@ -25,7 +25,7 @@ public class BulletManager : MonoBehaviour {
 		for (int i=0;i<bulletLimit;i++)
 		{
 			bullets[i] = new Bullet();
-			bullets[i].model = (Transform)Instantiate(bulletTypes[0]);
+			bullets[i].model = Instantiate(bulletTypes[0]);
 			bullets[i].bulletMaterial = bullets[i].model.GetComponent<Renderer>().materials[0];
 			bullets[i].active = false;
 			bullets[i].alpha = 0;
@@ -150,7 +150,7 @@ public class BulletManager : MonoBehaviour {
 						Var.v.st.power -= Time.deltaTime*8;
 					}
 
-					ParticleSystem p2 = (ParticleSystem)Instantiate(Var.v.hitParticle);
+					ParticleSystem p2 = Instantiate(Var.v.hitParticle);
 					p2.transform.position = Var.v.pm.ppos;
 
 
@@ -250,7 +250,7 @@ public class BulletManager : MonoBehaviour {
 		// raises it.
 		l.hitRadius = -1; 
 
-		Transform t = (Transform)Instantiate(bulletTypes[1]);
+		Transform t = Instantiate(bulletTypes[1]);
 		t.transform.position = l.pos;
 		// Converts radians to degrees, using 6.283 as an approximation of 2π.
 		Temp.t.vTemp.Set(-90f,180+l.ang*360/6.283f,0.0f);
@@ -272,7 +272,7 @@ public class BulletManager : MonoBehaviour {
 		l.life = duration;
 		l.hitRadius = -1; 
 		
-		Transform t = (Transform)Instantiate(bulletTypes[1]);
+		Transform t = Instantiate(bulletTypes[1]);
 		t.transform.position = l.pos;
 		Temp.t.vTemp.Set(-90f,180+l.ang*360/6.283f,0.0f);
 		t.eulerAngles = Temp.t.vTemp;

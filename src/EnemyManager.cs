@@ -31,16 +31,16 @@ public class EnemyManager : MonoBehaviour {
 		if (type == 0)
 		type = Random.Range(0,5);
 
-		SpellEnemy e = (SpellEnemy)Instantiate(spellEnemyPrefab);
-		e.model = (Transform)Instantiate(enemyTypes[1]);
+		SpellEnemy e = Instantiate(spellEnemyPrefab);
+		e.model = Instantiate(enemyTypes[1]);
 		e.model.parent = e.transform;
 		e.life = hp;
 		enemies.Add(e);
 
 		// Each type shifts the texture by 0.2 in U. For example, type 3 gives an offset of 0.6.
-		Vector2 vt = new Vector2(((float)type*25.6f)/128, 0);
+		Vector2 vt = new Vector2(type*25.6f/128, 0);
 
-		e.model.GetComponentInChildren<Renderer>().materials[0].SetTextureScale ("_MainTex",new Vector2((1),1));
+		e.model.GetComponentInChildren<Renderer>().materials[0].SetTextureScale ("_MainTex",new Vector2(1,1));
 		e.model.GetComponentInChildren<Renderer>().materials[0].mainTextureOffset = vt;
 
 
@@ -49,9 +49,9 @@ public class EnemyManager : MonoBehaviour {
 
 	public Enemy CreateWaypointEnemy(Vector3[] waypoints, float[] timings)
 	{
-		WaypointEnemy e = (WaypointEnemy)Instantiate(waypointEnemyPrefab);
+		WaypointEnemy e = Instantiate(waypointEnemyPrefab);
 
-		Transform t = (Transform)Instantiate(enemyTypes[1]);
+		Transform t = Instantiate(enemyTypes[1]);
 		// The enemy starts far off-screen at (100,100,100) until its waypoint logic moves it.
 		e.transform.position = Vector3.one * 100;
 		t.transform.position = e.transform.position;
@@ -67,14 +67,14 @@ public class EnemyManager : MonoBehaviour {
 
 	public BossEnemy CreateBossEnemy(int type = 0) {
 		BossEnemy e = Instantiate(enemyPrefab) as BossEnemy;
-		e.model = (Transform)Instantiate(enemyTypes[0]);
+		e.model = Instantiate(enemyTypes[0]);
 		e.model.parent = e.transform;
 
 		enemies.Add(e);
 
-		Vector2 vt = new Vector2(((float)type*25.6f)/128, 0);
+		Vector2 vt = new Vector2(type*25.6f/128, 0);
 		
-		e.model.GetComponentInChildren<Renderer>().materials[0].SetTextureScale ("_MainTex",new Vector2((1),1));
+		e.model.GetComponentInChildren<Renderer>().materials[0].SetTextureScale ("_MainTex",new Vector2(1,1));
 		e.model.GetComponentInChildren<Renderer>().materials[0].mainTextureOffset = vt;
 
 		return e;
@@ -83,8 +83,8 @@ public class EnemyManager : MonoBehaviour {
 	public FamiliarEnemy CreateFamiliarEnemy()
 	{
 
-		FamiliarEnemy e = (FamiliarEnemy)Instantiate(familiarEnemyPrefab);
-		Transform t = (Transform)Instantiate(enemyTypes[2]);
+		FamiliarEnemy e = Instantiate(familiarEnemyPrefab);
+		Transform t = Instantiate(enemyTypes[2]);
 		t.parent = e.transform;
 		
 		enemies.Add(e);
@@ -96,7 +96,7 @@ public class EnemyManager : MonoBehaviour {
 		foreach (Enemy e in Var.v.enm.enemies) {
 			if (e != null) { 
 				if (!Var.v.st.playerDeathFlag) {
-					ParticleSystem p2 = (ParticleSystem)Instantiate(Var.v.hitParticle);
+					ParticleSystem p2 = Instantiate(Var.v.hitParticle);
 					p2.transform.position = e.transform.position;
 				}
 				Destroy(e.gameObject);
@@ -108,7 +108,7 @@ public class EnemyManager : MonoBehaviour {
 	{
 		if (e != null) { 
 			if (!Var.v.st.playerDeathFlag) {
-				ParticleSystem p2 = (ParticleSystem)Instantiate(Var.v.hitParticle);
+				ParticleSystem p2 = Instantiate(Var.v.hitParticle);
 				p2.transform.position = e.transform.position;
 			}
 			Destroy(e.gameObject);

@@ -19,7 +19,7 @@ public class GameUI : MonoBehaviour
         scoreChangeLabelColors = new Color[scoreChangeLabelCount];
         for (int i = 0; i < scoreChangeLabelCount; i++)
         {
-            scoreChangeLabels[i] = Instantiate(ScoreChangeLabelPrefab) as Text;
+            scoreChangeLabels[i] = Instantiate(ScoreChangeLabelPrefab);
             scoreChangeLabels[i].gameObject.SetActive(false);
             scoreChangeLabels[i].transform.parent = transform;
             scoreChangeLabels[i].rectTransform.localScale = new Vector3(1, 1, 1);
