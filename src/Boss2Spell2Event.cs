@@ -88,8 +88,7 @@ public class Boss2Spell2Event : Event
 
 			if (t[4] > bubbleMoveTime) {
 				t[4] = 0;
-				Vector3 newBubbleTarg = new Vector3(Random.Range(-Mathf.Abs(epos.x), Mathf.Abs(epos.x)), 0, Random.Range(0, Var.v.gameHeight / 5));
-				bubbleTarg = newBubbleTarg;
+				bubbleTarg = new Vector3(Random.Range(-Mathf.Abs(epos.x), Mathf.Abs(epos.x)), 0, Random.Range(0, Var.v.gameHeight / 5));
 
 				// The boss moves to the side away from the player, within a quarter width, and 3/5
 				// to 4/5 up the field.

@@ -90,20 +90,16 @@ public class EventManager : MonoBehaviour {
 
 		// The last decimal digit is the spell and the rest is the boss. For example, 23 becomes
 		// boss 2, spell 3.
-		int s1 = spellId%10;
-		int s3 = (spellId-s1)/10;
+		int spell = spellId%10;
+		int boss = (spellId-spell)/10;
 
-		int[] bs = new int[2] {s3,s1};
-
-		return bs;
+		return new int[2] {boss,spell};
 
 	}
 
 	public int ConvertToSpellId(int boss, int spell) {
 
-		int bo = boss*10;
-		bo += spell;
-		return bo;
+		return boss*10 + spell;
 
 	}
 

@@ -33,8 +33,7 @@ public class GameUI : MonoBehaviour
 
 	void Update () 
     {
-        string scoreString = "" + Var.v.st.score;
-        scoreLabel.text = scoreString;
+        scoreLabel.text = "" + Var.v.st.score;
 
         for (int i = 0; i < scoreChangeLabelCount; i++)
         {

@@ -276,7 +276,7 @@ public class Stage1Event : Event
                 {
                     newEnemy.at[1] = 0;
 
-                    Bullet bullet = Var.v.bm.FireBulletAtTarg(
+                    Var.v.bm.FireBulletAtTarg(
                         newEnemy.transform.position,
                         Var.v.pm.ppos,
                         1f, 15f).SetType(3,6);
@@ -323,7 +323,7 @@ public class Stage1Event : Event
                 {
                     newEnemy.at[1] = 0;
 
-                    BulletGroup bullet = Var.v.bm.FireBulletRing(newEnemy.transform.position,
+                    Var.v.bm.FireBulletRing(newEnemy.transform.position,
                         8,
                         t[0],
                         1f, 15f).SetType(4, 2);
@@ -433,7 +433,7 @@ public class Stage1Event : Event
                 {
                     newEnemy.at[1] = 0;
 
-                    Bullet bullet = Var.v.bm.FireBulletAtTarg(
+                    Var.v.bm.FireBulletAtTarg(
                         newEnemy.transform.position,
                         Var.v.pm.ppos,
                         1f, 15f).SetType(3, 6);

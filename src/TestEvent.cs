@@ -79,7 +79,7 @@ public class TestEvent : Event
             {
                 t[2] = 0;
 
-                Bullet bullet = b.FireBulletAtTarg(
+                b.FireBulletAtTarg(
                     v3,
                     p.ppos,
                     0.3f,
