@@ -58,10 +58,10 @@ public class Boss2Spell2Event : Event
 		for (int i = 0; i < bubbleCount; i++) {
 			// The shared phase swings between -12 and 12 radians, so the ring spins back and forth
 			// instead of turning one way.
-			float height = Mathf.Sin(t[0] / 2) * 12;
+			float spin = Mathf.Sin(t[0] / 2) * 12;
 			// 6.283 is about 2π, so the six bubbles sit 60 degrees apart.
 			float angle = i * 6.283f / bubbleCount;
-			vtemp.Set(Mathf.Sin(height + angle) * bubbleRadius, 0, Mathf.Cos(height + angle) * bubbleRadius);
+			vtemp.Set(Mathf.Sin(spin + angle) * bubbleRadius, 0, Mathf.Cos(spin + angle) * bubbleRadius);
 			bubble[i].transform.position = bubblePos + vtemp;
 		}
 

@@ -162,7 +162,7 @@ public class Boss5Spell2Event : Event {
 	private BulletAction wave;
 
 	// Create a delegate and a method that refers to it in BulletAction
-	static BulletAction.CustomActionDelegate bu = delegate (Bullet parent) {
+	static BulletAction.CustomActionDelegate waveCustomAction = delegate (Bullet parent) {
 		if(parent.timer > 1f && parent.timer < 100f) {
 			parent.Rot(UnityEngine.Random.Range(-0.4f,0.4f));
 			parent.timer = 100f;
@@ -195,7 +195,7 @@ public class Boss5Spell2Event : Event {
 			actionType = BulletAction.bulletActionTypes.Cus,
 			actionTime = 0,
 			actionDuration = 110,
-			customAction = bu
+			customAction = waveCustomAction
 		};
 	
         isInitialized=true;
@@ -743,10 +743,10 @@ public class Boss5Spell4Event : Event {
 
 		//Father Timer and movement
 		if (t[2] > 1f) {
-			float leftMoveAmount = UnityEngine.Random.Range(Var.v.gameWidth/2, Var.v.gameWidth);
-			float rightMoveAmount = UnityEngine.Random.Range(-Var.v.gameWidth, -Var.v.gameWidth/2);
-			 FamiliarEnemy1.MoveTo(leftMoveAmount, 0, Var.v.gameHeight, 1f);
-			FamiliarEnemy2.MoveTo(rightMoveAmount, 0, Var.v.gameHeight, 1f);
+			float rightX = UnityEngine.Random.Range(Var.v.gameWidth/2, Var.v.gameWidth);
+			float leftX = UnityEngine.Random.Range(-Var.v.gameWidth, -Var.v.gameWidth/2);
+			 FamiliarEnemy1.MoveTo(rightX, 0, Var.v.gameHeight, 1f);
+			FamiliarEnemy2.MoveTo(leftX, 0, Var.v.gameHeight, 1f);
 			t[2] = 0;
 		}
 

@@ -223,13 +223,13 @@ public class Bullet
 
     public Bullet AddAction(float time, float dura, float ext, BulletAction.bulletActionTypes type)
     {
-        BulletAction moo = new BulletAction();
-        moo.actionTime = time;
-        moo.actionDuration = dura;
-        moo.actionExtent = ext;
-        moo.actionProgress = 0;
-        moo.actionType = type;
-        actions.Add(moo);
+        BulletAction action = new BulletAction();
+        action.actionTime = time;
+        action.actionDuration = dura;
+        action.actionExtent = ext;
+        action.actionProgress = 0;
+        action.actionType = type;
+        actions.Add(action);
         return this;
     }
 }

@@ -150,8 +150,8 @@ public class BulletManager : MonoBehaviour {
 						Var.v.st.power -= Time.deltaTime*8;
 					}
 
-					ParticleSystem p2 = Instantiate(Var.v.hitParticle);
-					p2.transform.position = Var.v.pm.ppos;
+					ParticleSystem particle = Instantiate(Var.v.hitParticle);
+					particle.transform.position = Var.v.pm.ppos;
 
 
 					Var.v.cm.ShakeCam(0.2f);

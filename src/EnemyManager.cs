@@ -96,8 +96,8 @@ public class EnemyManager : MonoBehaviour {
 		foreach (Enemy e in Var.v.enm.enemies) {
 			if (e != null) { 
 				if (!Var.v.st.playerDeathFlag) {
-					ParticleSystem p2 = Instantiate(Var.v.hitParticle);
-					p2.transform.position = e.transform.position;
+					ParticleSystem particle = Instantiate(Var.v.hitParticle);
+					particle.transform.position = e.transform.position;
 				}
 				Destroy(e.gameObject);
 			}
@@ -108,8 +108,8 @@ public class EnemyManager : MonoBehaviour {
 	{
 		if (e != null) { 
 			if (!Var.v.st.playerDeathFlag) {
-				ParticleSystem p2 = Instantiate(Var.v.hitParticle);
-				p2.transform.position = e.transform.position;
+				ParticleSystem particle = Instantiate(Var.v.hitParticle);
+				particle.transform.position = e.transform.position;
 			}
 			Destroy(e.gameObject);
 		}

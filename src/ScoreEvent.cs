@@ -25,10 +25,10 @@ public class ScoreEvent : Event
         ///Label title spell
         else 
         {
-            // Splits a spell code like 34 into boss 3 (j) and spell 4 (i) for the "B3S4" label.
-            int i = Var.v.titleCanvas.titleActionCode % 10;
-            int j = (Var.v.titleCanvas.titleActionCode - i) / 10;;  
-            Var.v.scoreCanvas.scoreInfoText.text = string.Format("B{0}S{1}", j, i); 
+            // Splits a spell code like 34 into boss 3 and spell 4 for the "B3S4" label.
+            int spellNumber = Var.v.titleCanvas.titleActionCode % 10;
+            int bossNumber = (Var.v.titleCanvas.titleActionCode - spellNumber) / 10;  
+            Var.v.scoreCanvas.scoreInfoText.text = string.Format("B{0}S{1}", bossNumber, spellNumber); 
 
             ///no next button for last spell
             if (Var.v.titleCanvas.titleActionCode == 55)
