@@ -202,7 +202,7 @@ public class Boss2Spell5Event : Event {
 			if(t[3] > 2.4f) {
 				if(t[8] == 0) {
 					if(t[1] > 0.1f) {
-						for(int i = 0; i < 6; i++) {
+						for(int i = 0; i < bubbleCount; i++) {
 							Var.v.bm.FireBulletInDir(arc1[i].pos, Vector3.back, Random.Range(1, 3f), 30).SetType(12, 6).Rot(Random.Range(-0.9f, 0.9f));
 							Var.v.bm.FireBulletInDir(arc2[i].pos, Vector3.back, Random.Range(1, 3f), 30).SetType(12, 6).Rot(Random.Range(-0.9f, 0.9f));
 						}
@@ -212,7 +212,7 @@ public class Boss2Spell5Event : Event {
 				} else if(t[8] == 1) {
 				// target boss
 					if(t[1] > 0.1f) {
-						for(int i = 0; i < 6; i++) {
+						for(int i = 0; i < bubbleCount; i++) {
 							// Aimed at epos, so bullets converge on the boss; negative speed sends
 							// the -40 pair away from it.
 							Var.v.bm.FireBulletAtTarg(arc1[i].pos, epos, 1, -40).SetType(12, 5).Rot(Random.Range(-0.5f, 0.5f));
@@ -225,7 +225,7 @@ public class Boss2Spell5Event : Event {
 					}
 				} else if(t[8] == 2) {
 					if(t[1] > 0.1f) {
-						for(int i = 0; i < 6; i++) {
+						for(int i = 0; i < bubbleCount; i++) {
 							Var.v.bm.FireBulletAtTarg(arc1[i].pos, epos, Random.Range(1, 3f), -30).SetType(12, 4).Rot(Random.Range(-1f, 1f));
 							Var.v.bm.FireBulletAtTarg(arc2[i].pos, epos, Random.Range(1, 3f), -30).SetType(12, 4).Rot(Random.Range(-1f, 1f));
 						}

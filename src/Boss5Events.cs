@@ -25,7 +25,7 @@ public class Boss5Spell1Event : Event {
 
 		// Spell Init
 		fam = new FamiliarEnemy[6];
-		for(int i = 0; i<6; i++) {
+		for(int i = 0; i<fam.Length; i++) {
 			fam[i] = Var.v.enm.CreateFamiliarEnemy();
 			fam[i].isUnhittable = true;
 			fam[i].SetPos(epos);
@@ -69,7 +69,7 @@ public class Boss5Spell1Event : Event {
     public override void Update () {
 	    if(!isInitialized) {Initialize();}
 
-		for(int i = 0; i<6; i++) {
+		for(int i = 0; i<fam.Length; i++) {
 			// Radius 5 orbit at 5 rad/s, offset by a sixth of a turn per familiar. Position is set
 			// before t[0] advances, so it uses last frame's time.
 			vtemp.Set(Mathf.Sin(t[0]*5f+i/6f*Mathf.PI*2f)*5,0,Mathf.Cos(t[0]*5f+i/6f*Mathf.PI*2f)*5);
@@ -103,7 +103,7 @@ public class Boss5Spell1Event : Event {
 		// Fires every 0.02s while active, one bullet per familiar aimed back at the boss at
 		// negative speed.
 		if(f[4] && t[1]>0.02f) {
-			for(int i = 0; i<6; i++) {
+			for(int i = 0; i<fam.Length; i++) {
 				Var.v.bm.FireBulletAtTarg(fam[i].pos,epos,1f,UnityEngine.Random.Range(-25f,-15f))
 					.SetType(10,UnityEngine.Random.Range(0,8));
 			}

@@ -242,7 +242,7 @@ public class Boss4Spell3Event : Event
 
 		fam = new FamiliarEnemy[4];
 
-		for (int i = 0; i < 4; ++i)
+		for (int i = 0; i < fam.Length; ++i)
 		{
 			fam[i] = Var.v.enm.CreateFamiliarEnemy();
 			fam[i].isUnhittable = true;
@@ -405,7 +405,7 @@ public class Boss4Spell4Event : Event
 
 		fam = new FamiliarEnemy[4];
 
-		for (int i = 0; i < 4; ++i)
+		for (int i = 0; i < fam.Length; ++i)
 		{
 			fam[i] = Var.v.enm.CreateFamiliarEnemy();
 			fam[i].isUnhittable = true;

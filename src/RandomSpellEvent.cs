@@ -55,7 +55,7 @@ public class RandomSpellEvent : Event
         spellIndex++;
         // Wrapping at 25 means that after the last shuffled spell the run repeats the same order,
         // never reshuffling.
-        spellIndex = spellIndex % 25;
+        spellIndex = spellIndex % spellList.Length;
         isInitialized = true;
     }
 
@@ -94,7 +94,7 @@ public class RandomSpellEvent : Event
                 Var.v.titleCanvas.titleActionCode = spellList[spellIndex];
                 Var.v.gameCanvas.SetStageInfo();
                 spellIndex++;
-                spellIndex = spellIndex % 25;
+                spellIndex = spellIndex % spellList.Length;
                 spellTransitionTimer = 0f;
             }
         }

@@ -67,7 +67,7 @@ public class ScoreEvent : Event
         t[0] += Time.deltaTime;
 
         /// fade out after a short delay
-        if (Var.v.tm.state == default(TransitionManager.TransitionState) && !f[0])
+        if (Var.v.tm.state == TransitionManager.TransitionState.Faded && !f[0])
         {
             t[9] += Time.deltaTime;
             if (t[9] > 0.5f)
@@ -102,7 +102,7 @@ public class ScoreEvent : Event
             Var.v.tm.TransitionOut();
         }
 
-        if (fadeOut && Var.v.tm.state == default(TransitionManager.TransitionState))
+        if (fadeOut && Var.v.tm.state == TransitionManager.TransitionState.Faded)
         {
            Debug.Log("Terminate score");
            Terminate();
