@@ -30,7 +30,7 @@ public class Boss2Spell3Event : Event
 				vtemp.Set (-parent.dir.x, 0, parent.dir.z);
 				parent.Dir (vtemp);
 				parent.SetType (7, 6);
-				// Setting timer to 200 is past actionDuration of 100, which presumably ends the
+				// Setting timer to 200 is past actionDuration of 100, which ends the
 				// action so each bullet bounces only once.
 				parent.timer = 200;
 			} else if (parent.pos.x > Var.v.gameWidth && parent.dir.x > 0) {

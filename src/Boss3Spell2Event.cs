@@ -108,7 +108,7 @@ public class Boss3Spell2Event : Event {
 
 			if(t[2] > 0.4f) {
 				t[2] = 0;
-				// Integer range gives 0 to 2, always a valid index for the three drones.
+				// The integer range leaves out famcount, so num is always a valid drone index.
 				int num = Random.Range(0, famcount);
 				int col = Random.Range(0, 8);
 				Var.v.bm.FireBulletRing(fam[num].pos, 16, t[0], 1, 15).SetType(6, col);

@@ -638,7 +638,7 @@ public class Boss5Spell4Event : Event {
 	private BulletAction bombPiece;
 	private BulletAction bomb;
 	/// <summary>
-	/// Assigned but not read in the shown code.
+	/// Assigned but never read.
 	/// </summary>
 	private Vector3 bulletExit;
 
