@@ -3,9 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of shared/DESIGN.md, run through the example's scene.
+/// Plays each part of the game through the example's scene.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	[Fact]
 	public void StartShowsTitleFadingInWithMusic()
